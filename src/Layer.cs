@@ -56,6 +56,7 @@ namespace TileDownloader
                 Directory.CreateDirectory(Path.Combine(Dir, gps.Zoom + "/" + gps.X));
 
                 client.DownloadFile(Path.Combine(Href, gps.Zoom + "/" + gps.X + "/" + gps.Y + ".png"), Path.Combine(Dir, gps.Zoom + "/" + gps.X + "/" + gps.Y + ".png"));
+                downloadError = 0;
             }
             catch (WebException)
             {
@@ -63,15 +64,16 @@ namespace TileDownloader
                 // internet" exception when DNS resolution fails, which stops the retry.
                 CheckInternet();
 
-                // Counts every WebException over this instance's lifetime, not per tile: the
-                // counter is never reset, so after eleven failures in total every later failure
-                // rethrows at once.
+                // Counts the WebExceptions in a row: the counter is reset when a tile is
+                // downloaded or given up, so the eleventh failure in a row rethrows.
                 if (downloadError++ >= 10)
                 {
+                    downloadError = 0;
                     throw;
                 }
                 // Retries the same tile on a fresh client; the new instance reaches the caller
                 // through the ref parameter. Each retry recurses once more.
+                client.Dispose();
                 client = new WebClient();
                 Download(ref client, gps);
 
