@@ -84,9 +84,7 @@ namespace TileDownloader
         {
             try
             {
-                string host = "www.google.com";
-                System.Net.IPAddress[] ips;
-                ips = System.Net.Dns.GetHostAddresses(host);
+                var ips = Dns.GetHostAddresses("www.google.com");
                 if (ips[0].ToString().Length > 6)
                     return false;
 
